@@ -85,7 +85,7 @@ public partial class GeoRSS : System.Web.UI.Page
 
         if (sDes.IndexOf(ConfigurationManager.AppSettings["Host"].ToString() + "/l.aspx?g=") > -1)
         {
-            string sCoor = sDes.Substring(sDes.IndexOf(ConfigurationManager.AppSettings["Host"].ToString() + "/l.aspx?g=") + 31);
+            string sCoor = sDes.Substring(sDes.IndexOf(ConfigurationManager.AppSettings["Host"].ToString() + "/l.aspx?g=") + (ConfigurationManager.AppSettings["Host"].ToString() + "/l.aspx?g=").Length);
             DataClassesDataContext db = new DataClassesDataContext(ConfigurationManager.ConnectionStrings["GeoTwitterDataConnectionString"].ConnectionString);
             Link link = db.Links.Single(p => p.ID == int.Parse(sCoor));
             coordinates[0] = Convert.ToDouble(link.lat);

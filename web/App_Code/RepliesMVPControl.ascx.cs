@@ -57,7 +57,7 @@ public partial class Controls_RepliesMVPControl : System.Web.UI.UserControl
         DataClassesDataContext db = new DataClassesDataContext(ConfigurationManager.ConnectionStrings["GeoTwitterDataConnectionString"].ConnectionString);
         DataTable dt = new DataTable("status");
         dt.Columns.Add("Name");
-        dt.Columns.Add("Count");
+        dt.Columns.Add("Count", typeof(int));
 
 
 

@@ -1,0 +1,35 @@
+# make: builds the stand-ins into web/Bin and the database; make test: runs the NUnit tests
+# against the site served on port 8081 with a fresh database; make run: serves it on port 8080.
+BIN = web/Bin
+DB = web/App_Data/GeoTwitter.db
+TEST_PORT = 8081
+
+all: $(BIN)/Stubs.dll $(BIN)/accounts.txt $(DB)
+
+$(BIN)/Stubs.dll: stubs/*.cs
+	mkdir -p $(BIN)
+	mcs -nologo -t:library -out:$@ -r:System.Data -r:System.Xml.Linq -r:Mono.Data.Sqlite stubs/*.cs
+
+$(BIN)/accounts.txt: stubs/accounts.txt
+	mkdir -p $(BIN)
+	cp $< $@
+
+$(DB):
+	sqlite3 $@ < web/App_Data/schema.sql
+
+tests/bin/SiteTests.dll: tests/*.cs
+	mkdir -p tests/bin
+	mcs -nologo -t:library -out:$@ -pkg:nunit -r:System.Data -r:Mono.Data.Sqlite tests/*.cs
+
+test: tests/bin/SiteTests.dll
+	rm -f $(DB)
+	$(MAKE) all
+	server/serve.sh $(TEST_PORT) & pid=$$!; \
+	for i in $$(seq 60); do curl -s -o /dev/null http://127.0.0.1:$(TEST_PORT)/SignIn.aspx && break; sleep 1; done; \
+	SITE=http://127.0.0.1:$(TEST_PORT) DB=$(CURDIR)/$(DB) nunit-console -nologo -noshadow tests/bin/SiteTests.dll; rc=$$?; \
+	kill $$pid; exit $$rc
+
+run: all
+	server/serve.sh 8080
+
+.PHONY: all test run
