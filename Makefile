@@ -19,14 +19,14 @@ $(DB):
 
 tests/bin/SiteTests.dll: tests/*.cs
 	mkdir -p tests/bin
-	mcs -nologo -t:library -out:$@ -pkg:nunit -r:System.Data -r:Mono.Data.Sqlite tests/*.cs
+	mcs -nologo -t:library -out:$@ -pkg:nunit -r:System.Data -r:System.Xml.Linq -r:Mono.Data.Sqlite tests/*.cs
 
 test: tests/bin/SiteTests.dll
 	rm -f $(DB)
 	$(MAKE) all
 	server/serve.sh $(TEST_PORT) & pid=$$!; \
 	for i in $$(seq 60); do curl -s -o /dev/null http://127.0.0.1:$(TEST_PORT)/SignIn.aspx && break; sleep 1; done; \
-	SITE=http://127.0.0.1:$(TEST_PORT) DB=$(CURDIR)/$(DB) nunit-console -nologo -noshadow tests/bin/SiteTests.dll; rc=$$?; \
+	SITE=http://127.0.0.1:$(TEST_PORT) DB=$(CURDIR)/$(DB) nunit-console -nologo -noshadow -noresult tests/bin/SiteTests.dll; rc=$$?; \
 	kill $$pid; exit $$rc
 
 run: all

@@ -24,7 +24,7 @@ public class Browser
 
     public string Send(string path, string form, string host, string userAgent)
     {
-        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + "/" + path);
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create(Site + "/" + path.TrimStart('/'));
         request.AllowAutoRedirect = false;
         request.CookieContainer = _cookies;
         if (host != null)
