@@ -25,7 +25,7 @@ test: tests/bin/SiteTests.dll
 	rm -f $(DB)
 	$(MAKE) all
 	server/serve.sh $(TEST_PORT) & pid=$$!; \
-	for i in $$(seq 60); do curl -s -o /dev/null http://127.0.0.1:$(TEST_PORT)/SignIn.aspx && break; sleep 1; done; \
+	for i in $$(seq 60); do curl -sf -o /dev/null http://127.0.0.1:$(TEST_PORT)/SignIn.aspx && break; sleep 1; done; \
 	SITE=http://127.0.0.1:$(TEST_PORT) DB=$(CURDIR)/$(DB) nunit-console -nologo -noshadow -noresult tests/bin/SiteTests.dll; rc=$$?; \
 	kill $$pid; exit $$rc
 
