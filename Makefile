@@ -8,7 +8,7 @@ all: $(BIN)/Stubs.dll $(BIN)/accounts.txt $(DB)
 
 $(BIN)/Stubs.dll: stubs/*.cs
 	mkdir -p $(BIN)
-	mcs -nologo -t:library -out:$@ -r:System.Data -r:System.Xml.Linq -r:Mono.Data.Sqlite stubs/*.cs
+	mcs -nologo -t:library -out:$@ -r:System.Data -r:System.Xml.Linq -r:System.Web.Extensions -r:Mono.Data.Sqlite stubs/*.cs
 
 $(BIN)/accounts.txt: stubs/accounts.txt
 	mkdir -p $(BIN)

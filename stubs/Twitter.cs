@@ -1,13 +1,15 @@
 // Stand-in for the Twitter service and its client library, which can't be had here. Accounts are
 // read from accounts.txt, which the build puts beside this DLL in Bin: one screen name and
 // password a line, the line number being the account's id. Statuses are those posted with Update
-// since the site started, held in memory. Every answer is Twitter's XML, whatever format is asked.
+// since the site started, held in memory. Answers are Twitter's XML, or its JSON when JSON is asked;
+// RSS is not served, so XML stands for it.
 using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using System.Net;
+using System.Web.Script.Serialization;
 using System.Xml.Linq;
 
 public class Twitter
@@ -27,7 +29,7 @@ public class Twitter
         XElement user = ReadUsers().FirstOrDefault(u => u.Element("id").Value == IDorScreenName || u.Element("screen_name").Value == IDorScreenName);
         if (user == null)
             throw Refuse(HttpStatusCode.NotFound);
-        return user.ToString();
+        return Format(user, format);
     }
 
     public string GetFriendsTimeline(string userName, string password, OutputFormatType format)
@@ -40,7 +42,7 @@ public class Twitter
     {
         lock (_statuses)
         {
-            return new XElement("statuses", new XAttribute("type", "array"), _statuses.Select(s => new XElement(s))).ToString();
+            return Format(new XElement("statuses", new XAttribute("type", "array"), _statuses.Select(s => new XElement(s))), format);
         }
     }
 
@@ -55,7 +57,7 @@ public class Twitter
                 new XElement("text", status),
                 user);
             _statuses.Insert(0, element);
-            return element.ToString();
+            return Format(element, format);
         }
     }
 
@@ -77,6 +79,22 @@ public class Twitter
             new XElement("name", line.Split(' ')[0]),
             new XElement("screen_name", line.Split(' ')[0]),
             new XElement("profile_image_url", "")));
+    }
+
+    private static string Format(XElement element, OutputFormatType format)
+    {
+        if (format != OutputFormatType.JSON)
+            return element.ToString();
+        return new JavaScriptSerializer().Serialize(ToObject(element));
+    }
+
+    private static object ToObject(XElement element)
+    {
+        if (element.Attribute("type") != null)
+            return element.Elements().Select(e => ToObject(e)).ToArray();
+        if (!element.HasElements)
+            return element.Value;
+        return element.Elements().ToDictionary(e => e.Name.LocalName, e => ToObject(e));
     }
 
     private static string AccountsFile()

@@ -65,5 +65,7 @@ public class RepliesTests
         browser.Send("someone", null, "geoposts.example", null);
         Assert.AreEqual(302, browser.Status);
         Assert.AreEqual("http://twitter.com/someone", browser.Location);
+        browser.Send("someone?from=http://news.example/", null, "geoposts.example", null);
+        Assert.AreEqual("http://twitter.com/someone?from=http://news.example/", browser.Location);
     }
 }

@@ -46,7 +46,7 @@ public partial class GeoRSS : System.Web.UI.Page
     {
         TwitterUser user = new TwitterUser(this.Page);
         Twitter twitter = new Twitter();
-        string timeline = twitter.GetFriendsTimeline(user.UserName, user.Password, Twitter.OutputFormatType.JSON);
+        string timeline = twitter.GetFriendsTimeline(user.UserName, user.Password, Twitter.OutputFormatType.XML);
 
         XDocument document = XDocument.Parse(timeline);
         var statuses = document.Descendants("status").Select(stat => new

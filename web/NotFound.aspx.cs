@@ -13,7 +13,9 @@ public partial class NotFound : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             string sRedirect = Request.Url.ToString().Replace("geoposts.example", "twitter.com");
-            sRedirect = sRedirect.Substring(sRedirect.LastIndexOf("http://"));
+            // The missing address follows "404;". Only its path is kept, on this request's own host.
+            Uri oMissing = new Uri(sRedirect.Substring(sRedirect.IndexOf(';') + 1));
+            sRedirect = oMissing.Scheme + "://" + Request.Url.Host.Replace("geoposts.example", "twitter.com") + oMissing.PathAndQuery;
             Response.Redirect(sRedirect);
         }
     } 

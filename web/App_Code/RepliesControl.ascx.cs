@@ -83,16 +83,20 @@ public partial class Controls_RepliesControl : System.Web.UI.UserControl
                     // "@bob". With no space after it, the name runs to the end of the text.
                     string username = item.Text.Substring(start, end - start);
 
-                    try
+                    // The cached dictionary is shared by concurrent loads.
+                    lock (count)
                     {
-                        // A missing key throws here, which sends the name to the Add below with a
-                        // count of one.
-                        int val = count[username];
-                        count[username] = val + 1;
-                    }
-                    catch
-                    {
-                        count.Add(username, 1);
+                        try
+                        {
+                            // A missing key throws here, which sends the name to the Add below with a
+                            // count of one.
+                            int val = count[username];
+                            count[username] = val + 1;
+                        }
+                        catch
+                        {
+                            count.Add(username, 1);
+                        }
                     }
                 }
                 catch { }
@@ -109,8 +113,11 @@ public partial class Controls_RepliesControl : System.Web.UI.UserControl
 
         Cache["LastID"] = lastId;
 
-        GridView1.DataSource = top10;
-        GridView1.DataBind();
+        lock (count)
+        {
+            GridView1.DataSource = top10;
+            GridView1.DataBind();
+        }
 
     }
 }
