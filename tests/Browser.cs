@@ -10,7 +10,7 @@ using Mono.Data.Sqlite;
 /// </summary>
 public class Browser
 {
-    public static string Site = Environment.GetEnvironmentVariable("SITE") ?? "http://127.0.0.1:8081";
+    public static string Site = Environment.GetEnvironmentVariable("SITE") ?? "http://127.0.0.1:18081";
 
     private CookieContainer _cookies = new CookieContainer();
     public int Status;

@@ -17,7 +17,7 @@ public class TimelineTests
         string text = Browser.Unique("home ");
         browser.Post("(1, 2)", text);
         string page = browser.Get("Default.aspx");
-        StringAssert.Contains("<td>" + text + " &quot;http://localhost:8080/l.aspx?g=", page);
+        StringAssert.Contains("<td>" + text + " &quot;" + Browser.Site + "/l.aspx?g=", page);
         string token = Regex.Match(page, "http://geoposts.example/georss.aspx\\?token=([^\"]*)").Groups[1].Value;
         StringAssert.Contains(text, new Browser().Get("georss.aspx?token=" + token));
     }
@@ -56,8 +56,8 @@ public class TimelineTests
         string page = browser.Post("(12.5, -45.25)", text);
         object id = Browser.Query("SELECT max(ID) FROM Link");
         Assert.AreEqual("12.5 -45.25", Browser.Query("SELECT lat || ' ' || lon FROM Link WHERE ID = @p0", id));
-        StringAssert.Contains("<td>" + text + " &quot;http://localhost:8080/l.aspx?g=" + id + "</td><td>alice</td>", page);
-        Assert.AreEqual("alice 12.5", Browser.Query("SELECT UserName || ' ' || lat FROM LastPosition WHERE Text = @p0", text + " \"http://localhost:8080/l.aspx?g=" + id));
+        StringAssert.Contains("<td>" + text + " &quot;" + Browser.Site + "/l.aspx?g=" + id + "</td><td>alice</td>", page);
+        Assert.AreEqual("alice 12.5", Browser.Query("SELECT UserName || ' ' || lat FROM LastPosition WHERE Text = @p0", text + " \"" + Browser.Site + "/l.aspx?g=" + id));
     }
 
     [Test]
