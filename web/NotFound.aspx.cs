@@ -15,7 +15,7 @@ public partial class NotFound : System.Web.UI.Page
             string sRedirect = Request.Url.ToString().Replace("geoposts.example", "twitter.com");
             // The missing address follows "404;". Only its path is kept, on this request's own host.
             Uri oMissing = new Uri(sRedirect.Substring(sRedirect.IndexOf(';') + 1));
-            sRedirect = oMissing.Scheme + "://" + Request.Url.Host.Replace("geoposts.example", "twitter.com") + oMissing.PathAndQuery;
+            sRedirect = oMissing.Scheme + "://" + new Uri(sRedirect).Host + oMissing.PathAndQuery;
             Response.Redirect(sRedirect);
         }
     } 
