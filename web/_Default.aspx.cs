@@ -40,14 +40,14 @@ public partial class _Default : System.Web.UI.Page
 
         XDocument oXMLDoc = XDocument.Parse(sXml);
 
-        var tweets = from t in oXMLDoc.Descendants("user")
+        var users = from t in oXMLDoc.Descendants("user")
                        select new
                        {
                            ID = t.Element("id").Value,
                            UserImage = t.Element("profile_image_url").Value,  
                        };
 
-        foreach (var t in tweets)
+        foreach (var t in users)
         {
             oUser.Image = t.UserImage;
             oUser.ID = t.ID;
@@ -62,7 +62,7 @@ public partial class _Default : System.Web.UI.Page
 
         XDocument oXMLDoc = XDocument.Parse(sXml);
 
-        var tweeets = from t in oXMLDoc.Descendants("status")
+        var tweets = from t in oXMLDoc.Descendants("status")
                       select new
                       {
                           Text = t.Element("text").Value,
@@ -78,7 +78,7 @@ public partial class _Default : System.Web.UI.Page
         oTable.Columns.Add("userimage");
 
         DataRow oRow;
-        foreach (var t in tweeets)
+        foreach (var t in tweets)
         {
             oRow = oTable.NewRow();
             oRow["userimage"] = t.UserImage;
