@@ -21,7 +21,7 @@ public partial class GeoRSS : System.Web.UI.Page
 
             if (user.UserName == null && Request.Params["token"] != null)
             {
-                string credentials = EncryptUtils.Decrypt(Request.Params["token"].ToString().Replace(" ", "+"));
+                string credentials = EncryptUtils.Decrypt(Request.Params["token"].Replace(" ", "+"));
                 string[] parts = credentials.Split(new char[] { ' ' });
                 user.UserName = parts[0];
                 user.Password = parts[1];
@@ -71,7 +71,7 @@ public partial class GeoRSS : System.Web.UI.Page
             record.RecordedTime = recordedTime;
             record.Description = status.Description;
             record.Coordinates = GetCoordinates(status.Description);
-            ((GeoRSSFeed)feed).Add(record);
+            feed.Add(record);
             recordedTime = recordedTime.AddSeconds(10);
         }
         return feed.ToXML();
