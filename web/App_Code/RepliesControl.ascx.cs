@@ -61,10 +61,10 @@ public partial class Controls_RepliesControl : System.Web.UI.UserControl
             // out of here if the tweet has already been counted
             if (Cache["LastID"] != null)
             {
-                double jobStart = Convert.ToDouble(Cache["LastID"].ToString());
+                double lastCountedId = Convert.ToDouble(Cache["LastID"].ToString());
                 // Statuses at or below the stored id were counted on an earlier load, so the loop
                 // stops at the first one it meets.
-                if (Convert.ToDouble(item.ID) <= jobStart)
+                if (Convert.ToDouble(item.ID) <= lastCountedId)
                     break;
             }
 
@@ -107,7 +107,7 @@ public partial class Controls_RepliesControl : System.Web.UI.UserControl
         Cache["Report"] = count;
 
         // Keeps the thirty highest counts, most first.
-        var top10 = (from item in count
+        var mostReplied = (from item in count
                     orderby item.Value descending
                     select item).Take(30);
 
@@ -115,7 +115,7 @@ public partial class Controls_RepliesControl : System.Web.UI.UserControl
 
         lock (count)
         {
-            GridView1.DataSource = top10;
+            GridView1.DataSource = mostReplied;
             GridView1.DataBind();
         }
 
