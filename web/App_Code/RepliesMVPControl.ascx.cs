@@ -72,7 +72,7 @@ public partial class Controls_RepliesMVPControl : System.Web.UI.UserControl
         {
             DataRow dr = dt.NewRow();
             dr["name"] = s.Key;
-            dr["count"] = s.Count().ToString();
+            dr["count"] = s.Count();
             dt.Rows.Add(dr);
         }
 
